@@ -69,6 +69,14 @@ namespace UnityEngine
             return default;
         }
 
+        public T[] GetComponents<T>()
+        {
+            var found = new List<T>();
+            foreach (Component c in components)
+                if (c is T item) found.Add(item);
+            return found.ToArray();
+        }
+
         /// <summary>The first active object of that name in the loaded scenes; prefabs are not seen.</summary>
         public static GameObject Find(string name) => Engine.Find(name);
 
