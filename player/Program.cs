@@ -144,11 +144,13 @@ namespace Player
                 string words = text != null && text.enabled ? text.text : go.GetComponent<TextMesh>()?.text;
                 if (string.IsNullOrEmpty(words)) continue;
                 Vector3 p = go.transform.position;
-                // Adding 0 turns -0 into 0.
-                screen.Append(string.Format(CultureInfo.InvariantCulture, "{0} \"{1}\" at ({2:0.##}, {3:0.##})\n", go.name, words, p.x + 0f, p.y + 0f));
+                screen.Append(string.Format(CultureInfo.InvariantCulture, "{0} \"{1}\" at ({2}, {3})\n", go.name, words, Round(p.x), Round(p.y)));
             }
             return screen.ToString();
         }
+
+        // Adding 0 turns a rounded -0 into 0.
+        private static double Round(float value) => Math.Round(value, 2) + 0.0;
 
         private static bool Visible(GameObject go)
         {

@@ -9,10 +9,10 @@ namespace Tests
     internal static class Play
     {
         /// <summary>Launches the game, with no PlayerPrefs unless they are kept; returns what it logged.</summary>
-        public static string Launch(bool keepPlayerPrefs = false)
+        public static string Launch(bool keepPlayerPrefs = false, int seed = 1)
         {
             if (!keepPlayerPrefs) PlayerPrefs.DeleteAll();
-            Random.InitState(1);
+            Random.InitState(seed);
             Games.BricksBreaker.GameManager.reloadGame = false;
             return Capture(() => Commands.Start(null));
         }
@@ -46,12 +46,37 @@ namespace Tests
             return log.ToString();
         }
 
+        public static Games.BricksBreaker.GameManager Game => Games.BricksBreaker.GameManager.instance;
+
+        /// <summary>Launches and opens Bricks Breaker from the welcome view, on its main menu.</summary>
+        public static void OpenGame(bool keepPlayerPrefs = false, int seed = 1)
+        {
+            Launch(keepPlayerPrefs, seed);
+            Do("click ViewWelcome BricksBreaker", "wait 1.5");
+        }
+
+        /// <summary>Opens Bricks Breaker and starts a new game, its first row down.</summary>
+        public static void NewGame(int seed = 1)
+        {
+            OpenGame(seed: seed);
+            Do("click GameManager StartGamePlay", "wait 1");
+        }
+
+        /// <summary>Runs frames until every ball is back and aiming works, then until the rows have come down.</summary>
+        public static void EndTurn()
+        {
+            for (int frame = 0; frame < 60 * 120 && !Game.canDragAndRelease; frame++) Engine.RunFrame();
+            Engine.Run(1.5f);
+        }
+
+        public static GameObject[] Named(string name) => Engine.ActiveObjects().Where(go => go.name == name).ToArray();
+
         public static string Screen => Commands.Show();
 
         public static string[] ActiveRoots => Screen.Split('\n')[0].Substring("active: ".Length).Split(", ");
 
         public static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
-        public static int Count(string name) => Engine.ActiveObjects().Count(go => go.name == name);
+        public static int Count(string name) => Named(name).Length;
     }
 }
