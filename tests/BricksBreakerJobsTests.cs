@@ -227,7 +227,7 @@ namespace Tests
             Assert.Contains("GameOverScreenCoinsText \"0\"", screen);
             Assert.True(Game.GetOneMoreChance.activeSelf ^ Game.ContinuePlaying.activeSelf);
             var best = (Games.Lobby.BestScoreTypeGame)Games.Lobby.InventoryManager.instance.gameStatistitcs.GetGameData(Games.Lobby.GameMode.BricksBreaker);
-            Assert.InRange(best.bestScore, 26, Game.highScore);
+            Assert.Equal(Game.highScore, best.bestScore);
 
             Play.Do("wait 5.5");
             Assert.False(Game.GetOneMoreChance.activeSelf || Game.ContinuePlaying.activeSelf);

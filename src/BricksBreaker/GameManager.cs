@@ -468,9 +468,7 @@ namespace Games.BricksBreaker
             }
             else
             {
-                // A new game writes 1 to the saved high score, and highScore is read back from
-                // that key below. For a new game currentScore and numberOfBalls both start at 25.
-                PlayerPrefs.SetInt(SavedHighScoreBricksBreaker, 1);
+                // For a new game currentScore and numberOfBalls both start at 25.
                 currentScore = 25;
                 numberOfBalls = 25;
                 Invoke("InstantiateAndLowerPrefabs", 0.1f);
@@ -482,7 +480,7 @@ namespace Games.BricksBreaker
             if (currentScore == 1) FirstGamePlayHelp.SetActive(true);
             else FirstGamePlayHelp.SetActive(false);
 
-            highScore = PlayerPrefs.GetInt(SavedHighScoreBricksBreaker);
+            highScore = PlayerPrefs.GetInt(HighScoreBricksBreaker);
             HighScoreText.text = "" + highScore;
             HighScoreTextInGameOver.text = "BEST " + highScore;
 
@@ -641,10 +639,9 @@ namespace Games.BricksBreaker
 
         public void GameOver()
         {
-            // Statistics are updated from the saved high score key. That key is written by
-            // SaveStateOfGamePlay, not by IncreaseScore.
+            // Statistics get the best score, which IncreaseScore saves as soon as it rises.
             InventoryManager.instance.gameStatistitcs.UpdateData(GameMode.BricksBreaker,
-                PlayerPrefs.GetInt(SavedHighScoreBricksBreaker));
+                PlayerPrefs.GetInt(HighScoreBricksBreaker));
             PlayerPrefs.SetInt(ShouldGamePlayBeRestoredBricksBreaker, 0);
             ContinuePlaying.SetActive(false);
             GetOneMoreChance.SetActive(false);
@@ -696,8 +693,8 @@ namespace Games.BricksBreaker
         {
             currentScore++;
             CurrentScoreTextInGameOver.text = currentScoreText.text = "" + currentScore;
-            // A new best is written under HighScoreBricksBreaker, a different key from
-            // SavedHighScoreBricksBreaker, which StartGamePlay reads.
+            // A new best is saved at once under HighScoreBricksBreaker, where StartGamePlay and
+            // GameOver read it.
             if (currentScore > highScore)
             {
                 highScore = currentScore;
@@ -1066,7 +1063,6 @@ namespace Games.BricksBreaker
 
         public void RewardGetCoinsByWatchingVideo()
         {
-            isCoinRewardedRequested = true;
             IncreaseCoins(20);
             YouWon20CoinsObject.SetActive(true);
             VideoCoinObject.SetActive(false);

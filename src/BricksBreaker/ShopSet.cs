@@ -67,7 +67,7 @@ namespace Games.BricksBreaker
           AdManager.instance.ShowInterstitial();
           GameManager.instance.ResetSelectedInShopScreen();
           GameManager.instance.numberOfCoins -= NumberOfCoinsRequiredToUnlock;
-          PlayerPrefs.SetInt("numberOfCoinsBricksBreaker", GameManager.instance.numberOfCoins);
+          PlayerPrefs.SetInt(GameManager.SavedNumberOfCoinsBricksBreaker, GameManager.instance.numberOfCoins);
           GameManager.instance.ShopScreenNumberOfCoinsText.text = "" + GameManager.instance.numberOfCoins;
           PlayerPrefs.SetInt("IsBricksBreaker" + numberOfBallColor + "unlocked", 1);
           LockedObject.SetActive(false);
