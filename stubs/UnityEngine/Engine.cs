@@ -20,7 +20,7 @@ namespace UnityEngine
     public static class Engine
     {
         /// <summary>One frame of real time.</summary>
-        public const float FrameTime = 1f / 60f;
+        private const float FrameTime = 1f / 60f;
 
         internal static readonly List<SceneData> scenes = new List<SceneData>();
         internal static SceneData activeScene, building, dontDestroyOnLoad;
