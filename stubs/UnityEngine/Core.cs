@@ -24,7 +24,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, R }
+    public enum KeyCode { R }
 
     /// <summary>Reads what the player (or a test) sets for the frame.</summary>
     public static class Input
@@ -184,9 +184,9 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Remove(key); store.ints[key] = value; }
         public static void SetFloat(string key, float value) { Remove(key); store.floats[key] = value; }
         public static void SetString(string key, string value) { Remove(key); store.strings[key] = value; }
-        public static int GetInt(string key, int defaultValue = 0) => store.ints.TryGetValue(key, out int v) ? v : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => store.floats.TryGetValue(key, out float v) ? v : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => store.strings.TryGetValue(key, out string v) ? v : defaultValue;
+        public static int GetInt(string key) => store.ints.TryGetValue(key, out int v) ? v : 0;
+        public static float GetFloat(string key) => store.floats.TryGetValue(key, out float v) ? v : 0f;
+        public static string GetString(string key) => store.strings.TryGetValue(key, out string v) ? v : "";
     }
 
     /// <summary>Writes the public fields of [Serializable] classes; as in Unity, no subclass is kept.</summary>

@@ -310,8 +310,9 @@ namespace UnityEngine
 
         /// <summary>
         /// Copies the whole hierarchy into the active scene (or under the parent). Public fields are
-        /// copied, collections, structs and [Serializable] classes deep; a reference into the copied
-        /// hierarchy points at its copy, one outside it stays; other fields start fresh.
+        /// copied, arrays and structs deep (no prefab here holds a list or a [Serializable] class);
+        /// a reference into the copied hierarchy points at its copy, one outside it stays; other
+        /// fields start fresh.
         /// </summary>
         internal static T Instantiate<T>(T original, Vector3? position, Transform parent) where T : Object
         {
@@ -360,7 +361,7 @@ namespace UnityEngine
         {
             foreach (FieldInfo field in from.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
-                if (field.IsInitOnly || field.IsNotSerialized) continue;
+                if (field.IsInitOnly) continue;
                 object value = CopyValue(field.GetValue(from), map);
                 if (value != Skip) field.SetValue(to, value);
             }
@@ -382,17 +383,7 @@ namespace UnityEngine
                 }
                 return result;
             }
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                var result = (IList)Activator.CreateInstance(type);
-                foreach (object element in (IList)value)
-                {
-                    object item = CopyValue(element, map);
-                    result.Add(item == Skip ? null : item);
-                }
-                return result;
-            }
-            if (type.IsValueType || (type.Attributes & TypeAttributes.Serializable) != 0 && !(value is Delegate))
+            if (type.IsValueType)
             {
                 object result = Activator.CreateInstance(type, true);
                 CopyFields(value, result, map);

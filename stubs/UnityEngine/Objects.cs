@@ -81,7 +81,7 @@ namespace UnityEngine
         public static GameObject Find(string name) => Engine.Find(name);
 
         /// <summary>Calls the method, whatever its access, on each script of this object.</summary>
-        public void SendMessage(string methodName, object value = null) => Engine.SendToObject(this, methodName, value);
+        public void SendMessage(string methodName) => Engine.SendToObject(this, methodName, null);
     }
 
     public class Component : Object
