@@ -390,6 +390,8 @@ namespace Tests
             Assert.DoesNotContain("MainMenu", Play.ActiveRoots);
             Assert.Contains("currentScoreText \"25\"", Play.Screen);
             Assert.Single(Play.Named("RowPrefab(Clone) : 0"));
+            Play.Do("click GameManager LobbyButtonClicked");
+            Assert.Empty(Play.Named("RowPrefab(Clone) : 0"));
         }
 
         [Fact]

@@ -69,13 +69,13 @@ namespace UnityEngine
         /// <summary>A prefab: kept outside every scene, it gets no messages and Find does not see it.</summary>
         public static GameObject NewPrefab(string name) => new GameObject(name, null);
 
-        /// <summary>One frame: scene loads, Start, physics, Update, coroutines and Invoke, end of frame.</summary>
+        /// <summary>One frame: scene loads and unloads, Start, physics, Update, coroutines and Invoke, end of frame.</summary>
         public static void RunFrame()
         {
             frame++;
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;
-            SceneManager.ProcessLoads();
+            SceneManager.ProcessOperations();
             foreach (MonoBehaviour script in ActiveScripts())
             {
                 if (Alive(script) && script.awoken && !script.started && script.awakeFrame < frame)
@@ -110,7 +110,6 @@ namespace UnityEngine
             routines.RemoveAll(r => r.done);
             foreach (GameObject go in pendingDestroy.ToArray()) DestroyNow(go);
             pendingDestroy.Clear();
-            SceneManager.ProcessUnloads();
             Input.EndFrame();
         }
 

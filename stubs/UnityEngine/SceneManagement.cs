@@ -33,8 +33,7 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         private static readonly Dictionary<string, Action> inBuild = new Dictionary<string, Action>();
-        private static readonly List<(string name, AsyncOperation operation)> pendingLoads = new List<(string, AsyncOperation)>();
-        private static readonly List<(SceneData scene, AsyncOperation operation)> pendingUnloads = new List<(SceneData, AsyncOperation)>();
+        private static readonly List<(Action finish, AsyncOperation operation)> pending = new List<(Action, AsyncOperation)>();
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
@@ -44,8 +43,7 @@ namespace UnityEngine.SceneManagement
         internal static void Reset()
         {
             inBuild.Clear();
-            pendingLoads.Clear();
-            pendingUnloads.Clear();
+            pending.Clear();
             sceneLoaded = null;
         }
 
@@ -65,18 +63,18 @@ namespace UnityEngine.SceneManagement
                 return null;
             }
             var operation = new AsyncOperation();
-            pendingLoads.Add((sceneName, operation));
+            pending.Add((() => Load(sceneName, LoadSceneMode.Additive), operation));
             return operation;
         }
 
         public static AsyncOperation UnloadSceneAsync(string sceneName) => UnloadSceneAsync(GetSceneByName(sceneName));
 
-        /// <summary>The scene's objects are destroyed at the end of the frame.</summary>
+        /// <summary>The scene's objects are destroyed when the next frame starts.</summary>
         public static AsyncOperation UnloadSceneAsync(Scene scene)
         {
             if (scene.data == null || !Engine.scenes.Contains(scene.data)) return null;
             var operation = new AsyncOperation();
-            pendingUnloads.Add((scene.data, operation));
+            pending.Add((() => Unload(scene.data), operation));
             return operation;
         }
 
@@ -92,23 +90,13 @@ namespace UnityEngine.SceneManagement
             return true;
         }
 
-        internal static void ProcessLoads()
+        /// <summary>Finishes the loads and unloads in the order they were started, as Unity does.</summary>
+        internal static void ProcessOperations()
         {
-            foreach ((string name, AsyncOperation operation) in pendingLoads.ToArray())
+            foreach ((Action finish, AsyncOperation operation) in pending.ToArray())
             {
-                pendingLoads.RemoveAt(0);
-                Load(name, LoadSceneMode.Additive);
-                operation.progress = 1f;
-                operation.isDone = true;
-            }
-        }
-
-        internal static void ProcessUnloads()
-        {
-            foreach ((SceneData scene, AsyncOperation operation) in pendingUnloads.ToArray())
-            {
-                pendingUnloads.RemoveAt(0);
-                Unload(scene);
+                pending.RemoveAt(0);
+                finish();
                 operation.progress = 1f;
                 operation.isDone = true;
             }
