@@ -91,6 +91,11 @@ namespace Tests
             Play.EndTurn();
             Assert.Equal((before - 25).ToString(), middle.NumberText.text);
             Play.Do("drag 320 600 320 300");
+            for (int frame = 0; frame < 600 && middle.transform.localScale.x != 0f; frame++) Engine.RunFrame();
+            Rigidbody2D ball = FlyingBalls().First();
+            (ball.transform.position, ball.velocity) = (middle.transform.position - Vector3.up, Vector2.up * 20f);
+            Play.Do("wait 0.1");
+            Assert.True(ball.transform.position.y > middle.transform.position.y);
             Play.EndTurn();
 
             Assert.False(middle.gameObject.activeSelf);

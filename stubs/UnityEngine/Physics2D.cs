@@ -79,7 +79,9 @@ namespace UnityEngine
             }
         }
 
-        private static bool Live(Collider2D c) => Engine.Alive(c) && c.enabled;
+        /// <summary>A box with no area (a burst brick shrunk to scale 0) takes no contact, as in Unity.</summary>
+        private static bool Live(Collider2D c) =>
+            Engine.Alive(c) && c.enabled && !(c is BoxCollider2D box && (box.size.x * box.transform.localScale.x == 0f || box.size.y * box.transform.localScale.y == 0f));
 
         private static void MoveCircle(Rigidbody2D body, CircleCollider2D circle, List<Collider2D> colliders, float deltaTime)
         {
