@@ -251,6 +251,7 @@ namespace Tests
             Assert.False(Game.InstantiatedRowPrefabs[Game.DisableThisRowAfterRevive].activeSelf);
             Assert.True(Game.FirstBall.activeSelf);
             Assert.True(Game.canDragAndRelease);
+            Assert.False(Game.GetOneMoreChance.activeInHierarchy || Game.ContinuePlaying.activeInHierarchy);
 
             PlayToGameOver();
             Assert.False(Game.GetOneMoreChance.activeSelf || Game.ContinuePlaying.activeSelf);

@@ -58,8 +58,8 @@ namespace Games.BricksBreaker
             manager.GameOverScreenCoinsText = Scenes.Add<Text>("GameOverScreenCoinsText", manager.GameOverScreen.transform);
             manager.HighScoreTextInGameOver = Scenes.Add<Text>("HighScoreTextInGameOver", manager.GameOverScreen.transform);
             manager.CurrentScoreTextInGameOver = Scenes.Add<Text>("CurrentScoreTextInGameOver", manager.GameOverScreen.transform);
-            manager.GetOneMoreChance = Scenes.Add<Image>("GetOneMoreChance").gameObject;
-            manager.ContinuePlaying = Scenes.Add<Image>("ContinuePlaying").gameObject;
+            manager.GetOneMoreChance = Scenes.Add<Image>("GetOneMoreChance", manager.GameOverScreen.transform).gameObject;
+            manager.ContinuePlaying = Scenes.Add<Image>("ContinuePlaying", manager.GameOverScreen.transform).gameObject;
             manager.VideoCoinObject = Scenes.Blank("VideoCoinObject");
             manager.YouWon20CoinsObject = Scenes.Blank("YouWon20CoinsObject");
             manager.SplashScreenFake = Scenes.Blank("SplashScreenFake");
