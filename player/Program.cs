@@ -57,6 +57,7 @@ namespace Player
                     case "wait": Engine.Run(Number(words[1])); break;
                     case "click": Click(words[1], words[2], words.Length > 3 ? words[3] : null); break;
                     case "tap": Tap(words[1]); break;
+                    case "scroll": Scroll(words[1], Number(words[2])); break;
                     case "drag": Drag(new Vector3(Number(words[1]), Number(words[2])), new Vector3(Number(words[3]), Number(words[4]))); break;
                     case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); break;
                     case "show": Console.Write(Show()); break;
@@ -107,6 +108,18 @@ namespace Player
         {
             foreach (GameObject go in Engine.ActiveObjects().Where(o => o.name == objectName && o.GetComponent<Collider2D>() != null))
                 go.SendMessage("OnMouseDown");
+            Engine.RunFrame();
+        }
+
+        /// <summary>A swipe of the object's scroll view to that position (0 to 1): its value-changed event is raised.</summary>
+        private static void Scroll(string objectName, float position)
+        {
+            foreach (GameObject go in Engine.ActiveObjects().Where(o => o.name == objectName && o.GetComponent<UnityEngine.UI.ScrollRect>() != null))
+            {
+                UnityEngine.UI.ScrollRect scroll = go.GetComponent<UnityEngine.UI.ScrollRect>();
+                scroll.horizontalNormalizedPosition = position;
+                scroll.onValueChanged.Invoke(new Vector2(position, scroll.verticalNormalizedPosition));
+            }
             Engine.RunFrame();
         }
 

@@ -348,11 +348,9 @@ namespace Tests
 
             Play.Do("click GameManager OpenHelpScreen");
             Assert.DoesNotContain("MainMenu", Play.ActiveRoots);
-            Game.HowToPlayScroll.horizontalNormalizedPosition = 1f;
-            Play.Do("click GameManager HelpScroll");
+            Play.Do("scroll HowToPlayScroll 1");
             Assert.Equal((Color.gray, Color.white), (Game.HelpPage1.color, Game.HelpPage2.color));
-            Game.HowToPlayScroll.horizontalNormalizedPosition = 0f;
-            Play.Do("click GameManager HelpScroll");
+            Play.Do("scroll HowToPlayScroll 0");
             Assert.Equal((Color.white, Color.gray), (Game.HelpPage1.color, Game.HelpPage2.color));
 
             Play.Do("click GameManager CloseHelpScreen");

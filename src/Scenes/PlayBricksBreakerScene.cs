@@ -42,6 +42,7 @@ namespace Games.BricksBreaker
             manager.HowToPlayScroll = Scenes.Add<ScrollRect>("HowToPlayScroll", manager);
             manager.HelpPage1 = Scenes.Add<Image>("HelpPage1", manager.HowToPlayScroll);
             manager.HelpPage2 = Scenes.Add<Image>("HelpPage2", manager.HowToPlayScroll);
+            manager.HowToPlayScroll.onValueChanged.AddListener(position => manager.HelpScroll());
 
             manager.MainMenu = Scenes.Blank("MainMenu");
             manager.MainMenuCoinsText = Scenes.Add<Text>("MainMenuCoinsText", manager.MainMenu.transform);

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's scene management (UnityEngine.SceneManagement, UnityEngine.Events):
-// a scene is a registered name with code that builds its objects.
+// a scene is a registered name with code that builds its objects; a UnityEvent calls its listeners.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,7 +7,16 @@ using UnityEngine.Events;
 
 namespace UnityEngine.Events
 {
+    public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+    public class UnityEvent<T0>
+    {
+        private UnityAction<T0> listeners;
+
+        public void AddListener(UnityAction<T0> call) { listeners += call; }
+        public void Invoke(T0 arg0) { listeners?.Invoke(arg0); }
+    }
 }
 
 namespace UnityEngine

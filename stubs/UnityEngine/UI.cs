@@ -1,4 +1,6 @@
 // Stand-in for the Unity engine's UI components (UnityEngine.UI): they hold their fields and draw nothing.
+using UnityEngine.Events;
+
 namespace UnityEngine.UI
 {
     public class Text : Behaviour
@@ -22,6 +24,7 @@ namespace UnityEngine.UI
     {
         public float horizontalNormalizedPosition;
         public float verticalNormalizedPosition;
+        public UnityEvent<Vector2> onValueChanged = new UnityEvent<Vector2>();
     }
 
     public class LayoutGroup : Behaviour { }
