@@ -243,6 +243,8 @@ namespace Tests
         {
             Play.NewGame();
             PlayToGameOver();
+            Texture2D firstScreenshot = Game.tempTexture;
+            Assert.True(firstScreenshot != null);
 
             Play.Do("click GameManager OneMoreChanceRewardedVideo");
 
@@ -255,6 +257,8 @@ namespace Tests
 
             PlayToGameOver();
             Assert.False(Game.GetOneMoreChance.activeSelf || Game.ContinuePlaying.activeSelf);
+            Assert.NotSame(firstScreenshot, Game.tempTexture);
+            Assert.True(firstScreenshot == null);
         }
 
         [Fact]

@@ -1089,6 +1089,8 @@ namespace Games.BricksBreaker
                 Texture2D tex = new Texture2D(width, height, TextureFormat.RGB24, false);
                 tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
                 tex.Apply();
+                if (tempTexture != null)
+                    Destroy(tempTexture);
                 tempTexture = tex;
             }
         }
