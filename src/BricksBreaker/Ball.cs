@@ -320,7 +320,7 @@ namespace Games.BricksBreaker
                 GameManager.instance.NextFirstBall = obj;
                 GameManager.instance.CurrentXPositionForMonster =
                     obj.transform.position.x;
-                if (GameManager.instance.tempLastReleasedNumberOfBalls ==
+                if (GameManager.instance.tempNumberOfBalls ==
                         GameManager.instance
                             .ReachedBackToDownAfterRelease)
                 {

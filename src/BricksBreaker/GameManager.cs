@@ -104,7 +104,7 @@ namespace Games.BricksBreaker
         public const string HighScoreBricksBreaker = "HighScoreBricksBreaker";
         public const string IsTelbetorFbSharedBricksBreaker = "IsTelbetorFbShared";
         public const string IsTelbetorTwitterSharedBricksBreaker = "IsTelbetorTwitterShared";
-        public const string IsRensaRixFbSharedBricksBreaker = "IsTelbetorTwitterShared";
+        public const string IsRensaRixFbSharedBricksBreaker = "IsRensaRixFbShared";
         public const string SavedNumberOfBallsBricksBreaker = "SavedNumberOfBallsBricksBreaker";
 
         public const string RowDataBricksBreaker = "RowDataBricksBreaker";
@@ -1042,7 +1042,7 @@ namespace Games.BricksBreaker
         public void DoThisForRensaRixFacebook()
         {
             ResetSelectedInShopScreen();
-            PlayerPrefs.SetInt(IsTelbetorTwitterSharedBricksBreaker, 1);
+            PlayerPrefs.SetInt(IsRensaRixFbSharedBricksBreaker, 1);
             BallInShare[2].SetActive(true);
             SelectedInShare[2].SetActive(true);
         }

@@ -344,6 +344,7 @@ namespace Games.BricksBreaker
                   InstantiatedObjectsInRow[i].GetComponent<Break>().myIndexInParent = i;
                   TypeOfObjectInRow[i].TypeOfObject = 1;
                   TypeOfObjectInRow[i].Object = randomSelectedObject;
+                  InstantiatedItemsnumber++;
                   break;
                 }
               }

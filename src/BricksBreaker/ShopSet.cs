@@ -14,6 +14,7 @@ namespace Games.BricksBreaker
     public int numberOfBallColor;
     public int NumberOfCoinsRequiredToUnlock;
     private float targetScaleValue;
+    private IEnumerator scaleObjectRoutine;
 
     void Start()
     {
@@ -92,8 +93,10 @@ namespace Games.BricksBreaker
     {
       print(value);
       targetScaleValue = value;
-      StopCoroutine(ScaleObject());
-      StartCoroutine(ScaleObject());
+      if (scaleObjectRoutine != null)
+        StopCoroutine(scaleObjectRoutine);
+      scaleObjectRoutine = ScaleObject();
+      StartCoroutine(scaleObjectRoutine);
     }
     // if player dont have enough coins to unlock for a particular ball than the "LockedObject" will animate/scale up and down.
     private IEnumerator ScaleObject()
