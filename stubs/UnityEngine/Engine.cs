@@ -284,7 +284,7 @@ namespace UnityEngine
         {
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
             if (go != null && !go.destroyed && !pendingDestroy.Contains(go)) pendingDestroy.Add(go);
-            else if (go == null && obj != null) obj.destroyed = true; // an asset, such as a texture, is freed at once
+            else if (go == null && obj != null) obj.destroyed = true;
         }
 
         /// <summary>OnDisable and OnDestroy to the object's scripts, children with it; then it compares equal to null.</summary>
