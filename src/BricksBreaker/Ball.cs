@@ -553,7 +553,7 @@ namespace Games.BricksBreaker
                     GameManager.instance.FFButton.SetActive(true);
                     // The hint label shows until the preference is set to 1.
                     if (PlayerPrefs.GetInt(
-                            "DidShowFastForwardBricksBreaker") != 1)
+                            GameManager.DidShowFastForwardBricksBreaker) != 1)
                     {
                         GameManager.instance.FFLabel.SetActive(true);
                     }

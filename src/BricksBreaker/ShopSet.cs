@@ -24,7 +24,7 @@ namespace Games.BricksBreaker
       // until bought.
       if (numberOfBallColor != 0)
       {
-        if (PlayerPrefs.GetInt("IsBricksBreaker" + numberOfBallColor + "unlocked") == 0)
+        if (PlayerPrefs.GetInt(GameManager.IsBricksBreaker + numberOfBallColor + "unlocked") == 0)
         {
           NumberOfCoinsRequiredToUnlockText.text = "" + NumberOfCoinsRequiredToUnlock;
           LockedObject.SetActive(true);
@@ -41,16 +41,16 @@ namespace Games.BricksBreaker
         // Clearing every marker first leaves only this one shown.
         GameManager.instance.ResetSelectedInShopScreen();
         Selected.enabled = true;
-        PlayerPrefs.SetInt("SelectedColorBricksBreaker", numberOfBallColor);
+        PlayerPrefs.SetInt(GameManager.SelectedColorBricksBreaker, numberOfBallColor);
       }
       else
       {
-        if (PlayerPrefs.GetInt("IsBricksBreaker" + numberOfBallColor + "unlocked") == 1)
+        if (PlayerPrefs.GetInt(GameManager.IsBricksBreaker + numberOfBallColor + "unlocked") == 1)
         {
           GameManager.instance.ResetSelectedInShopScreen();
           LockedObject.SetActive(false);
           Selected.enabled = true;
-          PlayerPrefs.SetInt("SelectedColorBricksBreaker", numberOfBallColor);
+          PlayerPrefs.SetInt(GameManager.SelectedColorBricksBreaker, numberOfBallColor);
         }
       }
     }
@@ -59,7 +59,7 @@ namespace Games.BricksBreaker
 
     public void UnlockThisBall()
     {
-      if (PlayerPrefs.GetInt("IsBricksBreaker" + numberOfBallColor + "unlocked") == 0)
+      if (PlayerPrefs.GetInt(GameManager.IsBricksBreaker + numberOfBallColor + "unlocked") == 0)
       {
         // Coins are deducted and saved before the colour is marked unlocked and selected. Any
         // refusal pulses the lock instead.
@@ -70,10 +70,10 @@ namespace Games.BricksBreaker
           GameManager.instance.numberOfCoins -= NumberOfCoinsRequiredToUnlock;
           PlayerPrefs.SetInt(GameManager.SavedNumberOfCoinsBricksBreaker, GameManager.instance.numberOfCoins);
           GameManager.instance.ShopScreenNumberOfCoinsText.text = "" + GameManager.instance.numberOfCoins;
-          PlayerPrefs.SetInt("IsBricksBreaker" + numberOfBallColor + "unlocked", 1);
+          PlayerPrefs.SetInt(GameManager.IsBricksBreaker + numberOfBallColor + "unlocked", 1);
           LockedObject.SetActive(false);
           Selected.enabled = true;
-          PlayerPrefs.SetInt("SelectedColorBricksBreaker", numberOfBallColor);
+          PlayerPrefs.SetInt(GameManager.SelectedColorBricksBreaker, numberOfBallColor);
         }
         else
         {
