@@ -246,21 +246,21 @@ namespace Games.BricksBreaker
         public void SetMainCameraOrthographicSize()
         {
             var divisor = 25;
-            var c1W = 640f;
-            var c1H = 1136f;
+            var referenceWidth = 640f;
+            var referenceHeight = 1136f;
 
             // The reference is 640x1136, with an aspect of about 0.563. Screens at least that wide
             // get size 1136/4/25 = 11.36. Narrower screens scale the size up by the ratio; at 0.5
             // that is 11.36 × 1.127 ≈ 12.8, so the width stays in view.
-            var fc1A = c1W / c1H;
-            var scA = (float) Screen.width / Screen.height;
+            var referenceAspect = referenceWidth / referenceHeight;
+            var screenAspect = (float) Screen.width / Screen.height;
 
-            if (scA >= fc1A)
-                Camera.main.orthographicSize = c1H / 4f / divisor;
+            if (screenAspect >= referenceAspect)
+                Camera.main.orthographicSize = referenceHeight / 4f / divisor;
             else
             {
-                var f = fc1A / scA;
-                Camera.main.orthographicSize = c1H / 4f / divisor * f;
+                var aspectRatio = referenceAspect / screenAspect;
+                Camera.main.orthographicSize = referenceHeight / 4f / divisor * aspectRatio;
             }
         }
 
