@@ -12,11 +12,11 @@ namespace Games.BricksBreaker
     public int savedNumberOfCoins;
     public int savedNumberOfBalls;
     /// <summary>
-    /// Test mirrors one row's per-slot arrays in Row, so each array index is a slot position; type
+    /// SavedRow mirrors one row's per-slot arrays in Row, so each array index is a slot position; type
     /// codes are 0 obstacle, 1 item and -1 empty.
     /// </summary>
     [System.Serializable]
-    public class Test
+    public class SavedRow
     {
       public int[] ObstaclesTypeOfObject;  //Holds the type of object(Obstacle or item)
       public int[] ObstaclesObject;   //Holds the number of objects present in the selected type of object

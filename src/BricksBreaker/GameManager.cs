@@ -219,7 +219,7 @@ namespace Games.BricksBreaker
         public int SavedNumberOfRows;
         public GameObject[] InstantiateSavedRows;
 
-        public Game.Test[] RowData;
+        public Game.SavedRow[] RowData;
 
         private void Awake()
         {

@@ -100,10 +100,10 @@ namespace Games.BricksBreaker
             manager.NumberOfTextPrefab = Scenes.Prefab<TextMesh>("NumberOfTextPrefab").gameObject;
             manager.RowPrefab = RowPrefab();
             manager.InstantiatedRowPrefabs = new GameObject[RingLength];
-            manager.RowData = new Game.Test[RingLength];
+            manager.RowData = new Game.SavedRow[RingLength];
             for (int i = 0; i < RingLength; i++)
             {
-                manager.RowData[i] = new Game.Test { ObstaclesTypeOfObject = new int[Slots], ObstaclesObject = new int[Slots], IsObstacleActive = new int[Slots], ValueOfObstacle = new int[Slots] };
+                manager.RowData[i] = new Game.SavedRow { ObstaclesTypeOfObject = new int[Slots], ObstaclesObject = new int[Slots], IsObstacleActive = new int[Slots], ValueOfObstacle = new int[Slots] };
             }
             manager.InstantiatedBallsInDragAndRelease = new GameObject[1000];
         }
