@@ -61,8 +61,7 @@ namespace Games.BricksBreaker
 
         public void RequestRewardBasedVideo()
         {
-            string adUnitId = string.Empty;
-            adUnitId = android_rewardedBasedVideo_ad;
+            string adUnitId = android_rewardedBasedVideo_ad;
           
         }
 

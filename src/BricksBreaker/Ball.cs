@@ -500,7 +500,6 @@ namespace Games.BricksBreaker
             }
             else if (col.gameObject.tag != "Boundary")
             {
-                Vector2 dir = -diff.normalized * maxSpeed;
                 GameManager.instance.PlayThisAudio(
                     GameManager.instance.BallObjectHitSound,
                     GameManager.instance.AudioEffectSource,

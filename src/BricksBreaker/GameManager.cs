@@ -343,8 +343,7 @@ namespace Games.BricksBreaker
                         }
                     }
 
-                var temp = Instantiate(instance.BallPrefab, startPositionForBallPrefab, Quaternion.identity);
-                instance.InstantiatedBallsInDragAndRelease[tempNumberOfBalls] = temp.gameObject;
+                instance.InstantiatedBallsInDragAndRelease[tempNumberOfBalls] = Instantiate(instance.BallPrefab, startPositionForBallPrefab, Quaternion.identity);
                 instance.InstantiatedBallsInDragAndRelease[tempNumberOfBalls].GetComponent<Ball>().ApplyForce(dir);
                 instance.InstantiatedBallsInDragAndRelease[tempNumberOfBalls].GetComponent<Ball>().PositionInArray =
                     tempNumberOfBalls;
@@ -432,8 +431,7 @@ namespace Games.BricksBreaker
             GameOverScreen.SetActive(false);
             isDead = false;
             canDeletePowerUpsNow = false;
-            var temp = Instantiate(BallPrefab, Vector3.up * -7.2f, Quaternion.identity);
-            FirstBall = temp.gameObject;
+            FirstBall = Instantiate(BallPrefab, Vector3.up * -7.2f, Quaternion.identity);
             FirstBall.GetComponent<Ball>().isFirstBall = true;
             OnlyNumberOfTextUsed =
                 Instantiate(NumberOfTextPrefab, Vector3.up * 0f, Quaternion.identity); // THIS IS THE TEXT OF NUMBER OF BALLS.
@@ -511,7 +509,7 @@ namespace Games.BricksBreaker
         public void InstantiateAtInitialPosition()
         {
             InstantiatedRowPrefabs[numberOfInstantiatedRowPrefabs] =
-                Instantiate(RowPrefab, InitialPosition, Quaternion.identity).gameObject;
+                Instantiate(RowPrefab, InitialPosition, Quaternion.identity);
             InstantiatedRowPrefabs[numberOfInstantiatedRowPrefabs].name = InstantiatedRowPrefabs[numberOfInstantiatedRowPrefabs].name + " : " + numberOfInstantiatedRowPrefabs;
             InstantiatedRowPrefabs[numberOfInstantiatedRowPrefabs].SetActive(true);
             numberOfInstantiatedRowPrefabs++;
@@ -1142,7 +1140,7 @@ namespace Games.BricksBreaker
                 if (!isDead)
                 {
                     InstantiatedRowPrefabs[numberOfInstantiatedRowPrefabs] =
-                        Instantiate(RowPrefab, InitialPosition, Quaternion.identity).gameObject;
+                        Instantiate(RowPrefab, InitialPosition, Quaternion.identity);
                     InstantiatedRowPrefabs[numberOfInstantiatedRowPrefabs].name = InstantiatedRowPrefabs[numberOfInstantiatedRowPrefabs].name + " : " + numberOfInstantiatedRowPrefabs;                  
                     for (int j = 0; j < 7; j++)
                     {
