@@ -30,12 +30,12 @@ namespace Games.Lobby
             LevelTypeGame levelTypeGame = (LevelTypeGame)game;
             // The mode name is the parameter key and the count its value, so each mode is reported
             // under its own key.
-            string prefsKey = mode.ToString();
+            string parameterName = mode.ToString();
             string text = levelTypeGame.totalLevelCompleted.ToString();
             Parameter[] parameters = new Parameter[]
             {
                 new Parameter(FirebaseAnalytics.ParameterItemName, "TotalLevelCompleted"),
-                new Parameter(prefsKey, text)
+                new Parameter(parameterName, text)
 
             };
             FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventPostScore, parameters);
@@ -47,14 +47,14 @@ namespace Games.Lobby
 
             Game game = InventoryManager.instance.gameStatistitcs.GetGameData(mode);
             LevelTypeGame levelTypeGame = (LevelTypeGame)game;
-            string prefsKey = mode.ToString();
+            string parameterName = mode.ToString();
             // This reports totalLevelCompleted under the item name TotalStar, so the value matches
             // the level count event.
             string text = levelTypeGame.totalLevelCompleted.ToString();
             Parameter[] parameters = new Parameter[]
             {
                 new Parameter(FirebaseAnalytics.ParameterItemName, "TotalStar"),
-                new Parameter(prefsKey, text)
+                new Parameter(parameterName, text)
 
             };
             FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventPostScore, parameters);
@@ -68,12 +68,12 @@ namespace Games.Lobby
             Game game = InventoryManager.instance.gameStatistitcs.GetGameData(mode);
             // The cast throws unless this mode's statistics entry is a BestScoreTypeGame.
             BestScoreTypeGame bestScoreTypeGame = (BestScoreTypeGame)game;
-            string prefsKey = mode.ToString();
+            string parameterName = mode.ToString();
             string text = bestScoreTypeGame.bestScore.ToString();
             Parameter[] parameters = new Parameter[]
             {
                 new Parameter(FirebaseAnalytics.ParameterItemName, "BestScore"),
-                new Parameter(prefsKey, text)
+                new Parameter(parameterName, text)
 
             };
             FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventPostScore, parameters);

@@ -24,8 +24,8 @@ namespace Games.Lobby
             // always reads a stored value.
             if (!PlayerPrefs.HasKey(casualBoxInventory))
             {
-                string d = JsonUtility.ToJson(gameStatistitcs);
-                PlayerPrefs.SetString(casualBoxInventory, d);
+                string json = JsonUtility.ToJson(gameStatistitcs);
+                PlayerPrefs.SetString(casualBoxInventory, json);
             }
             try
             {
@@ -50,10 +50,9 @@ namespace Games.Lobby
             {
                 // Profile levels are used as list indices, so the list needs an entry for every
                 // level up to TALENTED.
-                int profileCount = (int)Profile.instance.profileLevel;
-                LevelAchievement achievement = levelAchievementLists[profileCount];
+                int profileIndex = (int)Profile.instance.profileLevel;
+                LevelAchievement achievement = levelAchievementLists[profileIndex];
                 achievement.Activate();
-                int totalTaskCuont = achievement.taskList.Count;
                 isTaskCompleted = true;
                 foreach (Task task in achievement.taskList)
                 {
@@ -68,8 +67,8 @@ namespace Games.Lobby
                 }
                 if (isTaskCompleted)
                 {
-                    ProfileLevel p = Profile.instance.NextProfile();
-                    Profile.instance.SetProfileLevel(p);
+                    ProfileLevel nextLevel = Profile.instance.NextProfile();
+                    Profile.instance.SetProfileLevel(nextLevel);
                 }
                 // Each tier is deactivated after checking, whether or not the profile moved up.
                 achievement.DeActivate();
@@ -80,9 +79,9 @@ namespace Games.Lobby
         /// </summary>
         public void SaveInventory()
         {
-            string d = JsonUtility.ToJson(gameStatistitcs);
+            string json = JsonUtility.ToJson(gameStatistitcs);
 
-            PlayerPrefs.SetString(casualBoxInventory, d);
+            PlayerPrefs.SetString(casualBoxInventory, json);
         }
     }
     [Serializable]

@@ -156,7 +156,7 @@ namespace Games.Lobby
             if (totalTask != 0)
             {
                 // For example, 2 of 3 tasks give 66.67, shown as "67%", with a fill of 0.6667.
-                float percent = (float)taskCompleted / (float)totalTask * 100;
+                float percent = (float)taskCompleted / totalTask * 100;
                 totalTaskCompletedInPercent.text = percent.ToString("0") + "%";
                 filledImageTotalTaskCompleted.fillAmount = percent / 100;
             }
